@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.ComponentModel.Composition;
 using Plgn_OpenOfficeWriter_Object.Work;
 using XHEPluginsCommon.Attributes;
-using XHEPluginsCommon.Enums;
 using Resources = Plgn_OpenOfficeWriter_Object.Properties.Resources;
 
 namespace XHEActivity.Plgn.OpenOfficeWriterPlugin.BookmarkCategory
