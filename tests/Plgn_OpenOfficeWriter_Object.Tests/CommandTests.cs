@@ -14,12 +14,12 @@ namespace Plgn_OpenOfficeWriter_Object.Tests
     public class CommandTests
     {
         [Fact]
-        public void PluginFace()
+        public async Task PluginFace()
         {
             Assert.Equal(21, Plugin.Commands.Count);
             Assert.Equal("command not found", Run("no_such_command"));
-            Assert.ThrowsAsync<ArgumentNullException>(() => Plugin.RunCommand(null, new NameValueCollection())).GetAwaiter().GetResult();
-            Assert.ThrowsAsync<ArgumentNullException>(() => Plugin.RunCommand("get_word_count", null)).GetAwaiter().GetResult();
+            await Assert.ThrowsAsync<ArgumentNullException>(() => Plugin.RunCommand(null, new NameValueCollection()));
+            await Assert.ThrowsAsync<ArgumentNullException>(() => Plugin.RunCommand("get_word_count", null));
         }
 
         [Fact]

@@ -34,7 +34,7 @@ namespace Plgn_OpenOfficeWriter_Object.Tests
         static Host()
         {
             PluginBase._Connector = new Connector { ScriptFolder = Folder };
-            using (CompositionContainer container = new CompositionContainer(new AssemblyCatalog(typeof(Properties.Resources).Assembly)))
+            using (CompositionContainer container = new CompositionContainer(new AssemblyCatalog(typeof(Work.Plgn_OpenOfficeWriter).Assembly)))
             {
                 Plugin = container.GetExportedValue<PluginBase>();
             }
