@@ -227,7 +227,7 @@ namespace Plgn_OpenOfficeCalc_Object.ODF
             CurrentElement.Add(new XElement(Document.ns_text + "p",
                 new XElement(Document.ns_draw + "frame",
                     new XAttribute(Document.ns_draw + "name", frameName),
-                    new XAttribute(Document.ns_text + "anchor-type", "paragraph"),
+                    new XAttribute(Document.ns_text + "anchor-type", "as-char"),
                     new XAttribute(Document.ns_svg + "width", width.ToString()),
                     new XAttribute(Document.ns_svg + "height", height.ToString()),
                     new XElement(Document.ns_draw + "image",
@@ -381,16 +381,26 @@ namespace Plgn_OpenOfficeCalc_Object.ODF
 
         internal XElement CurrentElement { get; }
 
-        /// <summary>A table named by the description with rows x cols empty string cells.</summary>
+        /// <summary>A table named by the description with rows x cols empty string cells, each with the
+        /// thin border Writer gives a new table.</summary>
         public static Table CreateTextTable(int rows, int cols, string description, TextDocument document)
         {
             XNamespace table = Document.ns_table;
+            string cellStyle = document.NewStyleName("Table") + ".A1";
+
+            document.AutomaticStyles.CurrentElement.Add(new XElement(Document.ns_style + "style",
+                new XAttribute(Document.ns_style + "name", cellStyle),
+                new XAttribute(Document.ns_style + "family", "table-cell"),
+                new XElement(Document.ns_style + "table-cell-properties",
+                    new XAttribute(Document.ns_fo + "padding", "0.097cm"),
+                    new XAttribute(Document.ns_fo + "border", "0.5pt solid #000000"))));
 
             return new Table(new XElement(table + "table",
                 new XAttribute(table + "name", description),
                 Enumerable.Range(0, cols).Select(c => new XElement(table + "table-column")),
                 Enumerable.Range(0, rows).Select(r => new XElement(table + "table-row",
                     Enumerable.Range(0, cols).Select(c => new XElement(table + "table-cell",
+                        new XAttribute(table + "style-name", cellStyle),
                         new XAttribute(Document.ns_office + "value-type", "string"),
                         new XElement(Document.ns_text + "p")))))));
         }
