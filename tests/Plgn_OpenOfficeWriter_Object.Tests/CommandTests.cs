@@ -55,22 +55,15 @@ namespace Plgn_OpenOfficeWriter_Object.Tests
             Assert.Equal("5", Run("get_paragraph_count", "path=" + doc));
         }
 
-        [Fact]
-        public void Header()
+        [Theory]
+        [InlineData("header")]
+        [InlineData("footer")]
+        public void HeaderAndFooter(string part)
         {
             string doc = Sample();
-            Assert.Equal("Sample header", Run("get_header", "path=" + doc));
-            Assert.Equal("true", Run("add_header", "path=" + doc, "header_text=Second line"));
-            Assert.Equal("Sample header\nSecond line", Run("get_header", "path=" + doc));
-        }
-
-        [Fact]
-        public void Footer()
-        {
-            string doc = Sample();
-            Assert.Equal("Sample footer", Run("get_footer", "path=" + doc));
-            Assert.Equal("true", Run("add_footer", "path=" + doc, "footer_text=Page end"));
-            Assert.Equal("Sample footer\nPage end", Run("get_footer", "path=" + doc));
+            Assert.Equal("Sample " + part, Run("get_" + part, "path=" + doc));
+            Assert.Equal("true", Run("add_" + part, "path=" + doc, part + "_text=Second line"));
+            Assert.Equal("Sample " + part + "\nSecond line", Run("get_" + part, "path=" + doc));
         }
 
         [Fact]
