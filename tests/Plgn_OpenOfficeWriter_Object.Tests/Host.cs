@@ -6,6 +6,10 @@ using System.IO.Compression;
 using System.Linq;
 using System.Xml.Linq;
 using XHE.Plugin;
+using Xunit;
+
+// The tests share one script folder and the connector, as scripts of one host do, so they run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Plgn_OpenOfficeWriter_Object.Tests
 {
