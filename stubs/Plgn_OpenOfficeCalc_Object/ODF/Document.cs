@@ -95,10 +95,10 @@ namespace Plgn_OpenOfficeCalc_Object.ODF
         public AutomaticStyles AutomaticStyles { get; }
 
         /// <summary>Every text:p and text:h of the body, nested ones included, in document order.</summary>
-        public List<Paragraph> Paragraphs => ParagraphElements.Select(e => new Paragraph(e)).ToList();
+        public List<Paragraph> Paragraphs => ParagraphsIn(CurrentElement).ToList();
 
         /// <summary>The text of the paragraphs, one per line.</summary>
-        public string ParagraphContent => string.Join("\n", Paragraphs.Select(p => p.Text));
+        public string ParagraphContent => TextOf(CurrentElement);
 
         /// <summary>The text of the first master page's header, empty when there is none.</summary>
         public string Header => PageRegionText("header");
@@ -106,7 +106,6 @@ namespace Plgn_OpenOfficeCalc_Object.ODF
         /// <summary>The text of the first master page's footer, empty when there is none.</summary>
         public string Footer => PageRegionText("footer");
 
-        IEnumerable<XElement> ParagraphElements => CurrentElement.Descendants().Where(e => Paragraph.ElementNames.Contains(e.Name));
 
         XElement MasterPage => styles.Root.Element(Document.ns_office + "master-styles").Element(Document.ns_style + "master-page");
 
@@ -118,7 +117,7 @@ namespace Plgn_OpenOfficeCalc_Object.ODF
 
             value = value ?? string.Empty;
 
-            foreach (XElement paragraph in ParagraphElements.ToList())
+            foreach (XElement paragraph in ParagraphsIn(CurrentElement).Select(p => p.CurrentElement).ToList())
             {
                 // The paragraph's own text nodes, so a match may run across spans.
                 List<XText> nodes = paragraph.DescendantNodes().OfType<XText>()
@@ -309,11 +308,19 @@ namespace Plgn_OpenOfficeCalc_Object.ODF
         {
             XElement region = MasterPage?.Element(Document.ns_style + name);
 
-            if (region == null)
-                return string.Empty;
+            return region == null ? string.Empty : TextOf(region);
+        }
 
-            return string.Join("\n", region.Descendants()
-                .Where(e => Paragraph.ElementNames.Contains(e.Name)).Select(e => new Paragraph(e).Text));
+        /// <summary>Every text:p and text:h in the element, nested ones included, in document order.</summary>
+        static IEnumerable<Paragraph> ParagraphsIn(XElement root)
+        {
+            return root.Descendants().Where(e => Paragraph.ElementNames.Contains(e.Name)).Select(e => new Paragraph(e));
+        }
+
+        /// <summary>The text of the element's paragraphs, one per line.</summary>
+        static string TextOf(XElement root)
+        {
+            return string.Join("\n", ParagraphsIn(root).Select(p => p.Text));
         }
 
         /// <summary>The master page's style:header or style:footer, added in ODF order when missing.</summary>
@@ -386,7 +393,7 @@ namespace Plgn_OpenOfficeCalc_Object.ODF
         public static Table CreateTextTable(int rows, int cols, string description, TextDocument document)
         {
             XNamespace table = Document.ns_table;
-            string cellStyle = document.NewStyleName("Table") + ".A1";
+            string cellStyle = document.NewStyleName("Cell");
 
             document.AutomaticStyles.CurrentElement.Add(new XElement(Document.ns_style + "style",
                 new XAttribute(Document.ns_style + "name", cellStyle),
