@@ -85,14 +85,12 @@ namespace XHEPluginsCommon.Attributes
         }
     }
 
+    /// <summary>Names the plug-in an activity or argument belongs to; the designer groups by it.</summary>
     public class LocalizedPluginDisplayName : Attribute
     {
         public LocalizedPluginDisplayName(string key, Type type)
         {
-            DisplayName = ResourceText.Get(key, type);
         }
-
-        public string DisplayName { get; }
     }
 
     public class LocalizedCategory : CategoryAttribute

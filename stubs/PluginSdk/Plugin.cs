@@ -34,13 +34,11 @@ namespace XHE.Plugin
 
         readonly TestContentItem[] _testContent;
 
+        /// <summary>The host reads the plug-in's texts from the resource manager; this stand-in shows none.</summary>
         protected PluginBase(ResourceManager resourceManager, TestContentItem[] testContent)
         {
-            ResourceManager = resourceManager;
             _testContent = testContent ?? new TestContentItem[0];
         }
-
-        public ResourceManager ResourceManager { get; }
 
         public abstract ICollection<PluginCommandInfo> Commands { get; }
 
