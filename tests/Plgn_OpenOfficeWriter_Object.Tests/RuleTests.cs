@@ -57,11 +57,14 @@ namespace Plgn_OpenOfficeWriter_Object.Tests
         }
 
         [Fact]
-        public void ImageExtensionIsCaseSensitive()
+        public void ImageExtensionIgnoresCaseAndRefusesOthers()
         {
             Run("InitTest");
             File.Copy(Path.Combine(Folder, "testImage.jpg"), Path.Combine(Folder, "CAPITALS.JPG"), true);
-            Assert.Equal("false", Run("insert_image", "path=" + Sample(), "image_path=CAPITALS.JPG", "image_width=1cm", "image_height=1cm"));
+            File.Copy(Path.Combine(Folder, "testImage.jpg"), Path.Combine(Folder, "picture.gif"), true);
+            string doc = Sample();
+            Assert.Equal("true", Run("insert_image", "path=" + doc, "image_path=CAPITALS.JPG", "image_width=1cm", "image_height=1cm"));
+            Assert.Equal("false", Run("insert_image", "path=" + doc, "image_path=picture.gif", "image_width=1cm", "image_height=1cm"));
         }
 
         [Fact]

@@ -438,10 +438,14 @@ namespace Plgn_OpenOfficeWriter_Object.Work
                             newTextStyle.StyleText.FontSize = new Size(font_size);
 
                             // The new character style name is "ch_" plus a random number from 0 to
-                            // 99999. The code does not check it against names already in the
+                            // 99999, drawn again while a style of that name is already in the
                             // automatic styles.
                             Random rnd = new Random();
-                            newTextStyle.Name = $"ch_{rnd.Next(0, 100000)}";
+                            string newName;
+                            do
+                                newName = $"ch_{rnd.Next(0, 100000)}";
+                            while (document.AutomaticStyles[newName] != null);
+                            newTextStyle.Name = newName;
 
                             // Every descendant of the paragraph that points at the old style name
                             // is moved to the copy. The copy's name is set before this query runs,
@@ -528,10 +532,10 @@ namespace Plgn_OpenOfficeWriter_Object.Work
              string image_width,
              string image_height)
         {
-            // The extension check is case-sensitive, so ".JPG" or ".PNG" is rejected. Only .jpg,
-            // .jpeg and .png files are accepted, and the image file must already exist.
+            // The extension check ignores case. Only .jpg, .jpeg and .png files are accepted, and
+            // the image file must already exist.
             if (File.Exists(path) && File.Exists(image_path) &&
-                new string[] {".jpg",".jpeg",".png"}.Any(s => s == Path.GetExtension(image_path)))
+                new string[] {".jpg",".jpeg",".png"}.Any(s => s == Path.GetExtension(image_path).ToLowerInvariant()))
             {
                 TextDocument document = new TextDocument(path);
                 document.AddImage(image_path, new Size(image_width), new Size(image_height));
