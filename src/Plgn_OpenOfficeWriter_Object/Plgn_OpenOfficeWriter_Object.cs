@@ -116,7 +116,7 @@ namespace Plgn_OpenOfficeWriter_Object
                         // GetFullPathFromScriptFolder receives null instead of a file literally
                         // named "null". The match is exact and case-sensitive, so "Null" or "
                         // null" is still passed on as a path.
-                        bool isArgPathEmpty = (path == "null" || path == "null!" || path == "NULL" || path == "None") ? true : false;
+                        bool isArgPathEmpty = path == "null" || path == "null!" || path == "NULL" || path == "None";
                         
                         // Gọi plugin method để lấy document text
                         return Plgn_OpenOfficeWriter.get_document_text(
@@ -139,7 +139,7 @@ namespace Plgn_OpenOfficeWriter_Object
                     {
                         // Kiểm tra path file argument
                         string path = args["path"];
-                        bool isArgPathEmpty = (path == "null" || path == "null!" || path == "NULL" || path == "None") ? true : false;
+                        bool isArgPathEmpty = path == "null" || path == "null!" || path == "NULL" || path == "None";
                         
                         // Gọi plugin method để thay thế text
                         return Plgn_OpenOfficeWriter.replace_text(
@@ -168,7 +168,7 @@ namespace Plgn_OpenOfficeWriter_Object
                     {
                         // Kiểm tra path file argument
                         string path = args["path"];
-                        bool isArgPathEmpty = (path == "null" || path == "null!" || path == "NULL" || path == "None") ? true : false;
+                        bool isArgPathEmpty = path == "null" || path == "null!" || path == "NULL" || path == "None";
                         
                         // Gọi plugin method để lấy word count
                         return Plgn_OpenOfficeWriter.get_word_count(
@@ -189,7 +189,7 @@ namespace Plgn_OpenOfficeWriter_Object
                     {
                         // Kiểm tra path file argument
                         string path = args["path"];
-                        bool isArgPathEmpty = (path == "null" || path == "null!" || path == "NULL" || path == "None") ? true : false;
+                        bool isArgPathEmpty = path == "null" || path == "null!" || path == "NULL" || path == "None";
                         
                         // Gọi plugin method để lấy paragraph count
                         return Plgn_OpenOfficeWriter.get_paragraph_count(
@@ -214,7 +214,7 @@ namespace Plgn_OpenOfficeWriter_Object
                     {
                         // Kiểm tra path file argument
                         string path = args["path"];
-                        bool isArgPathEmpty = (path == "null" || path == "null!" || path == "NULL" || path == "None") ? true : false;
+                        bool isArgPathEmpty = path == "null" || path == "null!" || path == "NULL" || path == "None";
                         
                         // Gọi plugin method để thêm header
                         return Plgn_OpenOfficeWriter.add_header(
@@ -238,7 +238,7 @@ namespace Plgn_OpenOfficeWriter_Object
                     {
                         // Kiểm tra path file argument
                         string path = args["path"];
-                        bool isArgPathEmpty = (path == "null" || path == "null!" || path == "NULL" || path == "None") ? true : false;
+                        bool isArgPathEmpty = path == "null" || path == "null!" || path == "NULL" || path == "None";
                         
                         // Gọi plugin method để lấy header
                         return Plgn_OpenOfficeWriter.get_header(
@@ -259,7 +259,7 @@ namespace Plgn_OpenOfficeWriter_Object
                     {
                         // Kiểm tra path file argument
                         string path = args["path"];
-                        bool isArgPathEmpty = (path == "null" || path == "null!" || path == "NULL" || path == "None") ? true : false;
+                        bool isArgPathEmpty = path == "null" || path == "null!" || path == "NULL" || path == "None";
                         
                         // Gọi plugin method để thêm footer
                         return Plgn_OpenOfficeWriter.add_footer(
@@ -283,7 +283,7 @@ namespace Plgn_OpenOfficeWriter_Object
                     {
                         // Kiểm tra path file argument
                         string path = args["path"];
-                        bool isArgPathEmpty = (path == "null" || path == "null!" || path == "NULL" || path == "None") ? true : false;
+                        bool isArgPathEmpty = path == "null" || path == "null!" || path == "NULL" || path == "None";
                         
                         // Gọi plugin method để lấy footer
                         return Plgn_OpenOfficeWriter.get_footer(
@@ -306,7 +306,7 @@ namespace Plgn_OpenOfficeWriter_Object
                     {
                         // Kiểm tra path file argument
                         string path = args["path"];
-                        bool isArgPathEmpty = (path == "null" || path == "null!" || path == "NULL" || path == "None") ? true : false;
+                        bool isArgPathEmpty = path == "null" || path == "null!" || path == "NULL" || path == "None";
                         
                         // Gọi plugin method để thêm field
                         return Plgn_OpenOfficeWriter.add_field(
@@ -339,7 +339,7 @@ namespace Plgn_OpenOfficeWriter_Object
                         // columns_count is parsed as int, while left_space, right_space and
                         // list_content stay strings, so malformed numbers fail in the converter
                         // rather than in the Work method.
-                        bool isArgPathEmpty = (path == "null" || path == "null!" || path == "NULL" || path == "None") ? true : false;
+                        bool isArgPathEmpty = path == "null" || path == "null!" || path == "NULL" || path == "None";
                         
                         // Gọi plugin method để thêm section column
                         return Plgn_OpenOfficeWriter.add_section_column(
@@ -372,7 +372,7 @@ namespace Plgn_OpenOfficeWriter_Object
                     {
                         // Kiểm tra path file argument
                         string path = args["path"];
-                        bool isArgPathEmpty = (path == "null" || path == "null!" || path == "NULL" || path == "None") ? true : false;
+                        bool isArgPathEmpty = path == "null" || path == "null!" || path == "NULL" || path == "None";
                         
                         // Gọi plugin method để thêm hyperlink
                         return Plgn_OpenOfficeWriter.add_hyperlink(
@@ -405,7 +405,7 @@ namespace Plgn_OpenOfficeWriter_Object
                     {
                         // Kiểm tra path file argument
                         string path = args["path"];
-                        bool isArgPathEmpty = (path == "null" || path == "null!" || path == "NULL" || path == "None") ? true : false;
+                        bool isArgPathEmpty = path == "null" || path == "null!" || path == "NULL" || path == "None";
                         
                         // Gọi plugin method để thêm number list
                         return Plgn_OpenOfficeWriter.add_number_list(
@@ -441,7 +441,7 @@ namespace Plgn_OpenOfficeWriter_Object
                     {
                         // Kiểm tra path file argument
                         string path = args["path"];
-                        bool isArgPathEmpty = (path == "null" || path == "null!" || path == "NULL" || path == "None") ? true : false;
+                        bool isArgPathEmpty = path == "null" || path == "null!" || path == "NULL" || path == "None";
                         
                         // Gọi plugin method để thêm bullet list
                         return Plgn_OpenOfficeWriter.add_bullet_list(
@@ -477,7 +477,7 @@ namespace Plgn_OpenOfficeWriter_Object
                     {
                         // Kiểm tra path file argument
                         string path = args["path"];
-                        bool isArgPathEmpty = (path == "null" || path == "null!" || path == "NULL" || path == "None") ? true : false;
+                        bool isArgPathEmpty = path == "null" || path == "null!" || path == "NULL" || path == "None";
                         
                         // Gọi plugin method để thêm bookmark
                         return Plgn_OpenOfficeWriter.add_bookmark(
@@ -509,7 +509,7 @@ namespace Plgn_OpenOfficeWriter_Object
                     {
                         // Kiểm tra path file argument
                         string path = args["path"];
-                        bool isArgPathEmpty = (path == "null" || path == "null!" || path == "NULL" || path == "None") ? true : false;
+                        bool isArgPathEmpty = path == "null" || path == "null!" || path == "NULL" || path == "None";
                         
                         // Gọi plugin method để lấy bookmark
                         return Plgn_OpenOfficeWriter.get_bookmark(
@@ -533,7 +533,7 @@ namespace Plgn_OpenOfficeWriter_Object
                     {
                         // Kiểm tra path file argument
                         string path = args["path"];
-                        bool isArgPathEmpty = (path == "null" || path == "null!" || path == "NULL" || path == "None") ? true : false;
+                        bool isArgPathEmpty = path == "null" || path == "null!" || path == "NULL" || path == "None";
                         
                         // Gọi plugin method để set bookmark text
                         return Plgn_OpenOfficeWriter.set_bookmark_text(
@@ -560,7 +560,7 @@ namespace Plgn_OpenOfficeWriter_Object
                     {
                         // Kiểm tra path file argument
                         string path = args["path"];
-                        bool isArgPathEmpty = (path == "null" || path == "null!" || path == "NULL" || path == "None") ? true : false;
+                        bool isArgPathEmpty = path == "null" || path == "null!" || path == "NULL" || path == "None";
                         
                         // Gọi plugin method để set font paragraph
                         return Plgn_OpenOfficeWriter.set_font_paragraph(
@@ -599,7 +599,7 @@ namespace Plgn_OpenOfficeWriter_Object
                     {
                         // Kiểm tra path file argument
                         string path = args["path"];
-                        bool isArgPathEmpty = (path == "null" || path == "null!" || path == "NULL" || path == "None") ? true : false;
+                        bool isArgPathEmpty = path == "null" || path == "null!" || path == "NULL" || path == "None";
                         
                         // Gọi plugin method để set alignment paragraph
                         return Plgn_OpenOfficeWriter.set_alignment_paragraph(
@@ -628,7 +628,7 @@ namespace Plgn_OpenOfficeWriter_Object
                     {
                         // Kiểm tra path file argument
                         string path = args["path"];
-                        bool isArgPathEmpty = (path == "null" || path == "null!" || path == "NULL" || path == "None") ? true : false;
+                        bool isArgPathEmpty = path == "null" || path == "null!" || path == "NULL" || path == "None";
                         
                         // Gọi plugin method để insert table
                         return Plgn_OpenOfficeWriter.insert_table(
