@@ -450,10 +450,10 @@ namespace Plgn_OpenOfficeWriter_Object.Work
                             // Every descendant of the paragraph that points at the old style name
                             // is moved to the copy. The copy's name is set before this query runs,
                             // so the query compares against styleText.Name, the original name.
-                            var childs = paragraph.CurrentElement.Descendants().
+                            var children = paragraph.CurrentElement.Descendants().
                                 Where(e => (e.Attribute(Document.ns_text + "style-name")?.Value ?? "") == styleText.Name);
 
-                            foreach (var child in childs)
+                            foreach (var child in children)
                             {
                                 child.Attribute(Document.ns_text + "style-name").SetValue(newTextStyle.Name);
                             }
